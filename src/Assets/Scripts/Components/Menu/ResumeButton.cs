@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace Assets.Scripts.Components.Menu
+{
+    public class ResumeButton : MonoBehaviour, IPointerClickHandler
+    {
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            // Needs GamePlayController.current to be set when clicked.
+            GamePlayController.current.ResumeGame();
+        }
+    }
+}
