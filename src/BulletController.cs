@@ -16,6 +16,7 @@ public class BulletController : TurnBasedModule
         {
             bulletAnimation = new BulletAnimation(GetComponent<Animator>(), transform, "bullet_fire");
             bulletAnimation.Animate();
+            StartCoroutine(Animation());
         }
         // Returning false once finished lets the controller leave the Move state.
         if (bulletAnimation == null || bulletAnimation.IsFinished)

@@ -168,13 +168,7 @@ public class GamePlayController : BaseController
                 if (playerController.IsDead)
                 {
                     // This record is built but not passed anywhere in the code shown.
-                    var levelPassItem = new LevelPassItem();
-                    levelPassItem.StepsQuantity = playerController.StepsCount;
-                    levelPassItem.LevelName = SceneManager.GetActiveScene().name;
-                    levelPassItem.LevelPassingDate = DateTime.UtcNow; 
-                    levelPassItem.LevelResult = LevelResult.Fail;
-                    levelPassItem.DeviceIdentifier = SystemInfo.deviceUniqueIdentifier;
-                    levelPassItem.RuntimePlatform = Application.platform.ToString();
+                    var levelPassItem = CreateLevelPassItem(LevelResult.Fail);
 
                     return GameState.GameOver;
                 }
@@ -199,6 +193,7 @@ public class GamePlayController : BaseController
             case GameState.NextLevel:
                 {
                     string nextLevel = LevelsManager.Instance.GetNextLevel();
+                    LevelsManager.Instance.SaveResult(CreateLevelPassItem(OutcomeEvaluator.Evaluate(playerController.StepsCount)));
 
                     if (advertisement != null)
                     {
@@ -220,6 +215,18 @@ public class GamePlayController : BaseController
 
             default: throw new NotImplementedException("Unexpected game state: " + state);
         }
+    }
+
+    private LevelPassItem CreateLevelPassItem(LevelResult levelResult)
+    {
+        var levelPassItem = new LevelPassItem();
+        levelPassItem.StepsQuantity = playerController.StepsCount;
+        levelPassItem.LevelName = SceneManager.GetActiveScene().name;
+        levelPassItem.LevelPassingDate = DateTime.UtcNow; 
+        levelPassItem.LevelResult = levelResult;
+        levelPassItem.DeviceIdentifier = SystemInfo.deviceUniqueIdentifier;
+        levelPassItem.RuntimePlatform = Application.platform.ToString();
+        return levelPassItem;
     }
 
     public void ShowMenu()

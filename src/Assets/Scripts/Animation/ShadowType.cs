@@ -8,6 +8,8 @@ namespace Assets.Scripts.Animation
         /// </summary>
         None = 0,
         Standing = 1,
-        Sitting = 2
+        Sitting = 2,
+        Reset = 3,
+        Add = 4
     }
 }

@@ -14,11 +14,11 @@ namespace Assets.Scripts.Components
         {
             LevelResult result = OutcomeEvaluator.Evaluate(stepsQuantity);
             transform.Find("1s").gameObject.SetActive(true);
-            if (result > LevelResult.Simple)
+            if (result > LevelResult.Low)
             {
                 transform.Find("2s").gameObject.SetActive(true);
             }
-            if (result > LevelResult.Optimal)
+            if (result > LevelResult.Middle)
             {
                 transform.Find("3s").gameObject.SetActive(true);
             }

@@ -21,6 +21,7 @@ namespace Assets.Scripts.GamePlay
             {
                 collisionAnimation = new CollisionAnimation(GetComponent<Animator>(), transform, "collision");
                 collisionAnimation.Animate();
+                StartCoroutine(Animation());
             }
 
             if (collisionAnimation == null || collisionAnimation.IsFinished)
