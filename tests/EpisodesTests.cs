@@ -3,15 +3,11 @@ using Assets.Scripts.Components;
 using Assets.Scripts.Episodes;
 using Assets.Scripts.GamePlay;
 using Assets.Scripts.Global;
-using Assets.Scripts.Services;
 using UnityEngine;
 using Xunit;
 
 public class EpisodesTests : GameTest
 {
-    private static void Pass(string level, LevelResult result) =>
-        LevelsManager.Instance.SaveResult(new LevelPassItem { LevelName = level, LevelResult = result });
-
     /// <summary>The episodes screen after level 1 and episode 1's last level are passed: both episodes open.</summary>
     private static Transform TwoEpisodes()
     {

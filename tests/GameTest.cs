@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Reflection;
+using Assets.Scripts.GamePlay;
 using Assets.Scripts.Global;
+using Assets.Scripts.Services;
 using UnityEngine;
 
 /// <summary>
@@ -30,6 +32,10 @@ public abstract class GameTest : IDisposable
     /// <summary>As a new start of the program does: the plan is read again.</summary>
     protected static void ForgetPlan() =>
         typeof(LevelsManager).GetField("scenario", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+
+    /// <summary>Saves a level's result as the game does when the level ends.</summary>
+    protected static void Pass(string level, LevelResult result) =>
+        LevelsManager.Instance.SaveResult(new LevelPassItem { LevelName = level, LevelResult = result });
 
     protected static void Start(string scene)
     {

@@ -3,7 +3,6 @@ using System.Linq;
 using Assets.Scripts.GamePlay;
 using Assets.Scripts.Global;
 using Assets.Scripts.Global.Levels;
-using Assets.Scripts.Services;
 using UnityEngine;
 using Xunit;
 
@@ -17,9 +16,6 @@ public class ProgressTests : GameTest
     private static Scenario Plan => LevelsManager.Instance.Scenario;
 
     private static bool[] Open(Scenario plan) => plan.Episodes.SelectMany(e => e.Levels).Select(l => l.achieved).ToArray();
-
-    private static void Pass(string level, LevelResult result) =>
-        LevelsManager.Instance.SaveResult(new LevelPassItem { LevelName = level, LevelResult = result });
 
     [Fact]
     public void AFirstStartOpensTheFirstLevel_SavedProgressIsReadBackByTheNextStart()

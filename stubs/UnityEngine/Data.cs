@@ -63,7 +63,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static bool isPlaying { get; internal set; } = true;
+        public static bool isPlaying { get; } = true;
 
         public static RuntimePlatform platform => OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer
             : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;

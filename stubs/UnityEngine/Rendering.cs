@@ -52,8 +52,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-
         public Bounds bounds { get; private set; }
 
         /// <summary>Sized in world units of pixelsPerUnit pixels, centred on the pivot.</summary>
@@ -61,7 +59,7 @@ namespace UnityEngine
         {
             var size = new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit);
             var center = new Vector3((0.5f - pivot.x) * size.x, (0.5f - pivot.y) * size.y);
-            return new Sprite { texture = texture, bounds = new Bounds(center, size), name = texture.name };
+            return new Sprite { bounds = new Bounds(center, size), name = texture.name };
         }
     }
 
