@@ -126,8 +126,8 @@ public class ComponentTests : GameTest
             Engine.Frame();
 
             Assert.Equal(new Vector3(5, 10, 1), stretched.transform.localScale);
-            Assert.Equal(new Vector3(40, 10, 1), wide.transform.localScale);
-            Assert.Equal(new Vector3(20, 80, 1), tall.transform.localScale);
+            Assert.Equal(new Vector3(10, 10, 1), wide.transform.localScale);
+            Assert.Equal(new Vector3(20, 20, 1), tall.transform.localScale);
         }
         finally
         {

@@ -34,6 +34,10 @@ public class LevelTests : GameTest
     {
         Start("L1_6_");
         var player = Player;
+        // On a board away from the origin, a move starts where the player stands.
+        var board = new GameObject("board");
+        board.transform.position = new Vector3(1, 1);
+        player.transform.parent = board.transform;
         Tap("cell_2_2");
         Tap("cell_1_1");
         Engine.Run(0.5f);
@@ -41,12 +45,14 @@ public class LevelTests : GameTest
 
         Tap("cell_1_2");
         Assert.Equal(1, player.StepsCount);
+        Assert.Equal(Cell(1, 2).transform.position.y, player.transform.position.y);
         Tap("cell_2_2");
+        Tap("cell_3_2");
         Assert.Equal(1, player.StepsCount);
         Engine.Run(1);
-        Assert.Equal(2, player.StepsCount);
-        Assert.Equal(Cell(2, 2).transform.position.x, player.transform.position.x);
-        Assert.Equal(Cell(2, 2).transform.position.y, player.transform.position.y);
+        Assert.Equal(3, player.StepsCount);
+        Assert.Equal(Cell(3, 2).transform.position.x, player.transform.position.x, 4);
+        Assert.Equal(Cell(3, 2).transform.position.y, player.transform.position.y, 4);
     }
 
     [Fact]

@@ -25,6 +25,7 @@ public class ProgressTests : GameTest
 
         Pass("L1_6_", LevelResult.Middle);
         Pass("L2_6_", LevelResult.Low);
+        ForgetPlan();
         Pass("L3_6_", LevelResult.Low);
         ForgetPlan();
 

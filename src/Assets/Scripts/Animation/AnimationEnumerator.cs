@@ -77,7 +77,6 @@ namespace Assets.Scripts.Animation
             {
                 Initialize();
                 firstStep = false;
-                isStopped = false;
             }
 
             // This is checked before advancing, so the step that reaches FinishTime still returns
@@ -142,6 +141,7 @@ namespace Assets.Scripts.Animation
             InMotion = false;
             IsFinished = false;
             firstStep = true;
+            isStopped = false;
         }
 
         protected abstract string TriggerName { get; }

@@ -42,7 +42,7 @@ namespace Assets.Scripts.Animation
             base.Initialize();
             animator.SetInteger("shadowType", (int)targetShadowType);
             // The start point is taken at the first step rather than at Go.
-            startPosition = new Vector2(transform.localPosition.x, transform.localPosition.y);
+            startPosition = new Vector2(transform.position.x, transform.position.y);
             if (ChangeDirection)
             {
                 // Moving right gives a positive x scale and moving left a negative one. Equal x

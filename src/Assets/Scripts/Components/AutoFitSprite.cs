@@ -38,19 +38,17 @@ namespace Assets.Scripts.Components
             Vector3 xWidth = new Vector3(1, 1, 1);
             if (keepAspectRatio)
             {
-                Vector2 sizeRatio = new Vector2(image_width / image_height, image_height / image_width);
-
                 // Fills the screen on the tighter axis, so the image covers the whole view and is
                 // cropped on the other axis.
                 if (world_screen_width / image_width > world_screen_height / image_height)
                 {
                     xWidth.x = world_screen_width / image_width;
-                    xWidth.y = xWidth.x * sizeRatio.y;
+                    xWidth.y = xWidth.x;
                 }
                 else
                 {
                     xWidth.y = world_screen_height / image_height;
-                    xWidth.x = xWidth.y * sizeRatio.x;
+                    xWidth.x = xWidth.y;
                 }
             }
             else

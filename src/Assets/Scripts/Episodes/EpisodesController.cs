@@ -107,6 +107,11 @@ namespace Assets.Scripts.Episodes
             GamePlayController.current.ShowMenu();
             return null;
         }
+
+        void OnDestroy()
+        {
+            menuTimer.Dispose();
+        }
         // Update is called once per frame
         void Update ()
         {

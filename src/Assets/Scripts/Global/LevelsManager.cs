@@ -284,6 +284,11 @@ namespace Assets.Scripts.Global
             // nothing.
             bool isLevelFound = false;
 
+            if (scenario == null)
+            {
+                LoadScenario();
+            }
+
             for (int ep = 0; ep < scenario.Episodes.Count; ep++)
             {
                 var episode = scenario.Episodes[ep];

@@ -8,9 +8,9 @@ namespace Assets.Scripts.Services
     public class DeferredActions : MonoBehaviour, IDeferredActions
     {
         /// <summary>
-        /// Stack order means later deferred actions are replayed before earlier ones.
+        /// Queue order means deferred actions are replayed in the order they were pushed.
         /// </summary>
-        readonly Stack<ActionArgs> actionArgses = new Stack<ActionArgs>();
+        readonly Queue<ActionArgs> actionArgses = new Queue<ActionArgs>();
 
         public DeferredActions()
         {
@@ -18,18 +18,18 @@ namespace Assets.Scripts.Services
 
         public void PushAction(ActionArgs actionArgs)
         {
-            actionArgses.Push(actionArgs);
+            actionArgses.Enqueue(actionArgs);
         }
 
         /// <summary>
-        /// Most recently pushed action comes out first; returns null instead of throwing when
+        /// Earliest pushed action comes out first; returns null instead of throwing when
         /// nothing is pending.
         /// </summary>
         public ActionArgs PopAction()
         {
             if (actionArgses.Count > 0)
             {
-                return actionArgses.Pop();
+                return actionArgses.Dequeue();
             }
 
             return null;
