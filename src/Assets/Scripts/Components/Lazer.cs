@@ -21,18 +21,15 @@ namespace Assets.Scripts.Components
         private void Update()
         {
             // NameToLayer returns an index; the shift turns it into a layer mask for the raycast.
-            int mask = LayerMask.NameToLayer("Default");
-            Vector2 a, b;
+            int defaultLayer = LayerMask.NameToLayer("Default");
             // The sign of the parent's x scale sets the beam direction, left or right.
-            b = new Vector2(transform.parent.localScale.x, 0);
-            a = b.normalized;
-            RaycastHit2D hit = Physics2D.Raycast(transform.position, a, RaycastDistance, 1 << mask);
+            Vector2 direction = new Vector2(transform.parent.localScale.x, 0).normalized;
+            RaycastHit2D hit = Physics2D.Raycast(transform.position, direction, RaycastDistance, 1 << defaultLayer);
 
             if (hit.collider != null && !_player.IsDead)
             {
                 var distance = Mathf.Abs(hit.point.x - transform.position.x);
-                SpriteRenderer hitRenderer = null;
-                hitRenderer = hit.transform.GetComponent<SpriteRenderer>();
+                SpriteRenderer hitRenderer = hit.transform.GetComponent<SpriteRenderer>();
 
                 if (hitRenderer != null)
                 {
