@@ -78,10 +78,7 @@ namespace Assets.Scripts.Global
         /// </summary>
         public string GetNextLevel()
         {
-            string current_scene_name;
-
-            var scene = SceneManager.GetActiveScene();
-            current_scene_name = scene.name;
+            string current_scene_name = SceneManager.GetActiveScene().name;
 
             if (scenario == null)
             {

@@ -18,12 +18,7 @@ namespace Assets.Scripts.Global
 
         public static int GetMinSteps()
         {
-            string current_scene_name;
-
-            var scene = SceneManager.GetActiveScene();
-            current_scene_name = scene.name;
-
-            var sceneNameMatch = SceneNameExpression.Match(current_scene_name);
+            var sceneNameMatch = SceneNameExpression.Match(SceneManager.GetActiveScene().name);
 
             if (sceneNameMatch.Success)
             {
