@@ -35,30 +35,30 @@ namespace Assets.Scripts.Components
             // the screen aspect.
             float world_screen_height = Camera.main.orthographicSize * 2;
             float world_screen_width = world_screen_height / Screen.height * Screen.width;
-            Vector3 xWidth = new Vector3(1, 1, 1);
+            Vector3 scale = new Vector3(1, 1, 1);
             if (keepAspectRatio)
             {
                 // Fills the screen on the tighter axis, so the image covers the whole view and is
                 // cropped on the other axis.
                 if (world_screen_width / image_width > world_screen_height / image_height)
                 {
-                    xWidth.x = world_screen_width / image_width;
-                    xWidth.y = xWidth.x;
+                    scale.x = world_screen_width / image_width;
+                    scale.y = scale.x;
                 }
                 else
                 {
-                    xWidth.y = world_screen_height / image_height;
-                    xWidth.x = xWidth.y;
+                    scale.y = world_screen_height / image_height;
+                    scale.x = scale.y;
                 }
             }
             else
             {
                 // Stretches each axis independently; the image may be distorted.
-                xWidth.x = world_screen_width / image_width;
-                xWidth.y = world_screen_height / image_height;
+                scale.x = world_screen_width / image_width;
+                scale.y = world_screen_height / image_height;
             }
 
-            transform.localScale = xWidth;
+            transform.localScale = scale;
         }
     }
 }
