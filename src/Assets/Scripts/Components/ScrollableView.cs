@@ -40,7 +40,6 @@ namespace Assets.Scripts.Components
                 dragStarted = false;
             }
             else if (isDragAndDrop) {
-                var transform = this.gameObject.transform;
                 var position = transform.position;
                 float xOffset = camera.ScreenToWorldPoint(TouchManager.TouchPosition).x - camera.ScreenToWorldPoint(mousePosition).x;
 
@@ -74,9 +73,9 @@ namespace Assets.Scripts.Components
                 float xOffset = StartPosition.x - transform.position.x;
                 int scrollToIndex = GetScrollItemIndex();
                 float itemOffset = xOffset / ItemSize - scrollToIndex;
-                float maxItemOffset = 2f;
+                float baseScrollingSpeed = 2f;
                 
-                float scrollingSpeed = maxItemOffset;
+                float scrollingSpeed = baseScrollingSpeed;
                 if (scrollToIndex == scrollItemIndex)
                 {
                     // Over 0.3 of the way to the next item it advances, and otherwise it settles
@@ -106,7 +105,7 @@ namespace Assets.Scripts.Components
                 
                 // Snaps exactly when no scroll step ran, meaning the speed stayed at its base
                 // value.
-                if (scrollingSpeed - maxItemOffset < 0.01)
+                if (scrollingSpeed - baseScrollingSpeed < 0.01)
                 {
                     transform.position = new Vector3(-1 * scrollToIndex * ItemSize, transform.position.y, transform.position.z);
                 }
