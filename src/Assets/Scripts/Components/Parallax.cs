@@ -27,8 +27,7 @@ namespace Assets.Scripts.Components
             for (int childIndex = 0; childIndex < transform.childCount; childIndex++)
             {
                 Transform child = transform.GetChild(childIndex);
-                ref Vector3 startPosition = ref startPositions[childIndex];             
-                startPosition = child.position;
+                startPositions[childIndex] = child.position;
 
                 backgrounds[childIndex] = child;
                 
@@ -44,8 +43,7 @@ namespace Assets.Scripts.Components
         void Update()
         {
             
-            var binderPosition = binding.transform.position;
-            float binderX = binderPosition.x;
+            float binderX = binding.transform.position.x;
 
             // Uses the current child count, so a child added after Start would go past the end of
             // the arrays.
