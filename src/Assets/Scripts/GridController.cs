@@ -163,8 +163,8 @@ namespace Assets.Scripts
                     cellObject.name = string.Format("cell_{0}_{1}", x, y);
                     // Cell centre: for example, with a width of 5 and 5 columns, column 0 sits at
                     // left + 0.5 and column 1 at left + 1.5.
-                    cellObject.transform.position = new Vector2(StartPosition.x +ColWidth / 2 + (float)x * ColWidth,
-                        StartPosition.y  - RowHeight / 2 - (float)y *  RowHeight);
+                    cellObject.transform.position = new Vector2(StartPosition.x +ColWidth / 2 + x * ColWidth,
+                        StartPosition.y  - RowHeight / 2 - y *  RowHeight);
                     // Local scale is relative to the grid, so 1/5 - 0.01 = 0.19 of the width
                     // leaves a small visible gap between cells.
                     cellObject.transform.localScale = new Vector2(1f / ColumnsAmount - 0.01f, 1f / RowsAmount - 0.01f);
@@ -194,14 +194,12 @@ namespace Assets.Scripts
 	        
 	        // Only the inner lines are drawn, since the wire cube already draws the outer edges.
 	        for(int i=1; i<ColumnsAmount; i++) {
-		        Vector2 pos = StartPosition;
-		        Gizmos.DrawLine(new Vector2(pos.x + i * columnWidth, StartPosition.y),
+		        Gizmos.DrawLine(new Vector2(StartPosition.x + i * columnWidth, StartPosition.y),
                             new Vector2(StartPosition.x + i * columnWidth, StartPosition.y-Height));
 	        }
 	        
 	        for(int j=1; j<RowsAmount; j++) {
-		        Vector2 pos = StartPosition;
-		        Gizmos.DrawLine(new Vector2(pos.x, StartPosition.y- j* rowHeight),
+		        Gizmos.DrawLine(new Vector2(StartPosition.x, StartPosition.y- j* rowHeight),
 			        new Vector2(StartPosition.x + Width, StartPosition.y- j* rowHeight ));
 	        }
         }
