@@ -167,7 +167,7 @@ public class GamePlayController : BaseController
                 // Death is checked before the exit, so dying on the exit tile counts as a loss.
                 if (playerController.IsDead)
                 {
-                    // This record is built but not passed anywhere in the code shown.
+                    // This record is built but not passed anywhere.
                     var levelPassItem = CreateLevelPassItem(LevelResult.Fail);
 
                     return GameState.GameOver;
